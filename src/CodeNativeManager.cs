@@ -18,7 +18,7 @@ public class CodeNativeManager : AdsPlataformManager {
 	/// banner's.
 	/// </summary>
 	IEnumerator DownloadAdsTexture () {
-		WWW img = new WWW (bannerImgIOS);
+		WWW img = new WWW (bannerImgAndroid);
 		yield return img;
 		bannerAltivads = img.texture;
 

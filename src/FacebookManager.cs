@@ -15,7 +15,7 @@ public class FacebookManager : AdsPlataformManager{
 		if (nativeImageShow && nativeAdFB != null) {
 			if (nativeAdFB.CoverImage != null && nativeAdFB.IconImage != null) {
 				nativeImageShow = false;
-				if (NativeDidLoaded != null) {
+				if (NativeLoaded != null) {
 					NativeLoaded (tittleFB, socialContextFB, callToActionFB, nativeAdFB.CoverImage.texture, nativeAdFB.IconImage.texture);
 				}
 			}

@@ -5,10 +5,17 @@ public class PanelShareButtons : PanelEffect
     public UISprite ButtonMusic;
     public UISprite ButtonSound;
 	public GameObject ButtonNoAds;
+
+    public const string NO_ADS_SKU = "no_ads";
+
     void Start()
     {
         // Brings the icons in line with the current flags when the panel starts.
         SetStateButtons();
+
+        ButtonNoAds.SetActive(!CodeAds.Instance.NoAds);
+        CodePayments.ProductPurchased += OnProductPurchased;
+        CodePayments.init((Resources.Load("Settings/BillingKey") as TextAsset).text, NO_ADS_SKU);
     }
 
     /// <summary>
@@ -42,7 +49,19 @@ public class PanelShareButtons : PanelEffect
 
 	public void OnButtonNoAd()
 	{
-		
+		CodePayments.Purchase(NO_ADS_SKU);
+	}
+
+	/// <summary>
+	/// Comprado el producto sin anuncios, se acaban los anuncios y el botón.
+	/// </summary>
+	private void OnProductPurchased(string sku, bool result)
+	{
+		if (sku == NO_ADS_SKU && result)
+		{
+			CodeAds.Instance.RemoveAds();
+			ButtonNoAds.SetActive(false);
+		}
 	}
 	
     /// <summary>

@@ -45,7 +45,7 @@ public class StartAppManager : AdsPlataformManager{
 
 	//Interstitial StartApp
 	public override void LoadInterstitial() {
-		StartApp.StartAppWrapper.loadAd();
+		StartApp.StartAppWrapper.loadAd(adListener);
 	}
 
 	public override void ShowInterstitial()  {

@@ -1,0 +1,12 @@
+public class Structs
+{
+    public enum GameState
+    {
+        MainMenu, PlayingPuzzle
+    }
+
+    public enum Dificulty
+    {
+        Easy, Medium, Hard
+    }
+}
