@@ -71,7 +71,10 @@ public class CodeAds : MonoBehaviour
 
         manager.BannerDidLoaded += (hasError, msg) =>
         {
-            bannerManager = hasError ? bannerManager : manager;
+            if (!hasError)
+            {
+                bannerManager = manager;
+            }
             OnAdLoaded(AdType.Banner, manager, hasError, msg);
         };
         manager.InterstitialDidLoaded += (hasError, msg) => OnAdLoaded(AdType.Interstitial, manager, hasError, msg);

@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { SMART_BANNER }
 
 public class GoogleMobileAdBanner
 {

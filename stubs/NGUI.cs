@@ -100,7 +100,7 @@ public class UIDragDropRoot : MonoBehaviour
 
 public class UIDragDropItem : MonoBehaviour
 {
-    public enum Restriction { None, Horizontal, Vertical, PressAndHold }
+    public enum Restriction { None }
 
     public Restriction restriction = Restriction.None;
     protected Transform mTrans;

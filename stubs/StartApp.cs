@@ -13,7 +13,7 @@ namespace StartApp
         }
 
         public enum BannerType { STANDARD }
-        public enum BannerPosition { BOTTOM, TOP }
+        public enum BannerPosition { BOTTOM }
 
         private static string appId;
         private static bool loaded;

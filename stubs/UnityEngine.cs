@@ -150,8 +150,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -239,7 +237,7 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
+        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x + 0f, y + 0f, z + 0f); }
     }
 
     public struct Color
@@ -271,12 +269,12 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
-    public enum TextAnchor { UpperCenter, MiddleCenter, LowerCenter }
-    public enum TextureFormat { ARGB32, RGBA32 }
+    public enum TextAnchor { LowerCenter }
+    public enum TextureFormat { ARGB32 }
     public enum TextureWrapMode { Repeat, Clamp }
     public enum SystemLanguage { English, Spanish }
     public enum RuntimePlatform { Android, IPhonePlayer }
-    public enum KeyCode { None, Escape, K }
+    public enum KeyCode { Escape, K }
 
     public class Texture : Object
     {
@@ -517,8 +515,10 @@ namespace UnityEngine
     {
         private static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) { return max > min ? random.Next(min, max) : min; }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-        public static float value { get { return (float)random.NextDouble(); } }
+        public static float Range(float min, float max) { return min + value * (max - min); }
+
+        /// <summary>From 0 to 1, both included.</summary>
+        public static float value { get { return (float)(random.Next() / (double)(int.MaxValue - 1)); } }
     }
 
     /// <summary>Downloads http and file addresses; the download finishes while the object is made.</summary>
