@@ -31,6 +31,7 @@ public class AdMobManager : AdsPlataformManager {
 	{
 
 #if GOOGLE_ADMOB
+		HideBanner();
 		banner = AndroidAdMob.Client.CreateAdBanner(TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
 		banner.OnFailedLoadingAction += onBannerFailAdMobEvent;
 		banner.OnLoadedAction += onBannerLoadedAdMobEvent;

@@ -20,7 +20,7 @@ public class DragDropPiece : UIDragDropItem {
     protected override void OnDragDropRelease(GameObject surface)
     {
         StarsParticles.Stop();
-        if (surface.CompareTag("PieceContainer") && surface.GetComponent<PieceContainer>().Code == this.GetComponent<Piece>().Code )
+        if (surface != null && surface.CompareTag("PieceContainer") && surface.GetComponent<PieceContainer>().Code == this.GetComponent<Piece>().Code )
         {
             CorrectParticles.Play();
             SoundManager.instance.PlaySound(CorrectSound, false, 1f);

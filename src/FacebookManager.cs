@@ -37,7 +37,7 @@ public class FacebookManager : AdsPlataformManager{
 			interstitialAdFB.InterstitialAdDidClick += InterstitialAdDidClick;
 			interstitialAdFB.interstitialAdDidClose += InterstitialAdDidClose;
 
-			nativeAdFB = new AudienceNetwork.NativeAd (nativeCodeAndroid);
+			nativeAdFB = new AudienceNetwork.NativeAd (Application.platform == RuntimePlatform.IPhonePlayer ? nativeCodeIOS : nativeCodeAndroid);
 
 			nativeAdFB.NativeAdDidLoad += NativeAdDidLoad;
 			nativeAdFB.NativeAdDidFailWithError += NativeAdDidFailWithError;
@@ -50,7 +50,10 @@ public class FacebookManager : AdsPlataformManager{
 
 	//Show Banner
 	public override void ShowBanner() {
-		adViewFB = new AudienceNetwork.AdView (bannerCodeAndroid, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
+		if (adViewFB != null) {
+			HideBanner ();
+		}
+		adViewFB = new AudienceNetwork.AdView (Application.platform == RuntimePlatform.IPhonePlayer ? bannerCodeIOS : bannerCodeAndroid, AudienceNetwork.AdSize.BANNER_HEIGHT_50);
 		adViewFB.AdViewDidLoad += AdViewDidLoad;
 		adViewFB.AdViewDidFailWithError += AdViewDidFailWithError;
 		adViewFB.AdViewWillLogImpression += AdViewWillLogImpression;
@@ -82,7 +85,7 @@ public class FacebookManager : AdsPlataformManager{
 	//Native FB
 	public override void ShowNative(GameObject obj) {
 		nativeImageShow = true;
-		nativeAdFB.RegisterGameObjectForImpression (this.gameObject, new UnityEngine.UI.Button[]{ });
+		nativeAdFB.RegisterGameObjectForImpression (obj, new UnityEngine.UI.Button[]{ });
 		nativeAdFB.LoadAd();
 	}
 

@@ -20,9 +20,9 @@ public class PanelLoading : PanelEffect
     {
         float timeLoading = 0;
 
-        // Leaves only when ads are initialized and more than 3 seconds have passed. If ads never
-        // initialize, it waits forever.
-        while (!(CodeAds.Instance.initialized) || timeLoading <= 3)
+        // Leaves when ads are initialized and more than 3 seconds have passed, or after 10 seconds
+        // if ads never initialize.
+        while ((!(CodeAds.Instance.initialized) && timeLoading <= 10) || timeLoading <= 3)
         {
             timeLoading += Time.deltaTime;
 

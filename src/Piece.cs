@@ -112,8 +112,8 @@ public class Piece : MonoBehaviour
 				for (int y = 0; y < newHeight; y++)
 				{
 					// The tab band is centred on the edge. With realHeight 300 and mask height 80,
-					// it runs y 110 to 190. Outside the band, the whole strip is cleared.
-					if (y >= (realHeight - currentMask.height) / 2 && y <= (realHeight - currentMask.height) / 2 + currentMask.height)
+					// it runs y 110 to 189. Outside the band, the whole strip is cleared.
+					if (y >= (realHeight - currentMask.height) / 2 && y < (realHeight - currentMask.height) / 2 + currentMask.height)
 					{
 						// Inside the band, non-black mask pixels become transparent, so black
 						// marks the tab that is kept.
@@ -140,7 +140,7 @@ public class Piece : MonoBehaviour
 			{
 				for (int y = realHeight; y < newHeight; y++)
 				{
-					if (x >= (realWidth - currentMask.width) / 2 && x <= (realWidth - currentMask.width) / 2 + currentMask.width)
+					if (x >= (realWidth - currentMask.width) / 2 && x < (realWidth - currentMask.width) / 2 + currentMask.width)
 					{
 						
 						if (currentMask.GetPixel(x - (realWidth - currentMask.width) / 2, y - realHeight) != Color.black)

@@ -198,7 +198,12 @@ namespace UnityEngine
             return m;
         }
 
-        private static void Call(MonoBehaviour mb, string name) { Method(mb.GetType(), name)?.Invoke(mb, null); }
+        /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+        private static void Call(MonoBehaviour mb, string name)
+        {
+            try { Method(mb.GetType(), name)?.Invoke(mb, null); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
+        }
 
         public static void Step(float deltaTime)
         {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -10,10 +11,10 @@ public class AdsTests
     [Fact]
     public void AdTest_EachButtonReachesTheNetworkOfHighestPriority_NativeFillsLabelsAndImages()
     {
-        string output = Host.Run("wait 0.2\ngui Show Banner\nwait 0.2\ngui Hide Banner\ngui Load Interstitial\nwait 0.2\ngui Show Interstitial\n" +
+        string output = Host.Run("wait 0.2\ngui Show Banner\nwait 0.2\ngui Show Banner\nwait 0.2\ngui Hide Banner\ngui Load Interstitial\nwait 0.2\ngui Show Interstitial\n" +
             "gui Load Native\nwait 0.3\ngui ShowVideo\nwait 0.2\ngui Show Rewarded\nwait 0.2\nlook", "adtest");
         Assert.Contains("AdMob banner shown", output);
-        Assert.Contains("AdMob banner hidden", output);
+        Assert.Equal(2, Regex.Matches(output, "AdMob banner hidden").Count);
         Assert.Contains("AdMob interstitial shown", output);
         Assert.Contains("AdColony video shown", output);
         Assert.Contains("REWARDED VIDEO True", output);
@@ -26,13 +27,13 @@ public class AdsTests
     {
         string host = Host.WithAdSettings(s => s.Replace("admob-banner-android", "").Replace("admob-interstitial-android", "")
             .Replace("fan-interstitial-android", "").Replace("#adcolony-zone-android", "#"));
-        string output = Host.Run("wait 0.2\ngui Show Banner\nwait 0.2\ngui Hide Banner\ngui ShowVideo\nwait 0.2", "adtest", dll: host);
+        string output = Host.Run("wait 0.2\ngui Show Banner\nwait 0.2\ngui Show Banner\nwait 0.2\ngui Hide Banner\ngui ShowVideo\nwait 0.2", "adtest", dll: host);
         Assert.Contains("ADMOB INTERSTITIAL FAILED", output);
         Assert.Contains("FACEBOOK INTERSTITIAL no ad code", output);
         Assert.Contains("STARTAPP INTERSTITIAL LOADED", output);
         Assert.Contains("ADMOB BANNER ERROR", output);
         Assert.Contains("Audience Network banner shown", output);
-        Assert.Contains("Audience Network banner hidden", output);
+        Assert.Equal(2, Regex.Matches(output, "Audience Network banner hidden").Count);
         Assert.Contains("VIDEO ADCOLONY Video Not Available", output);
         Assert.Contains("Unity Ads video shown", output);
     }

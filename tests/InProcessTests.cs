@@ -79,6 +79,23 @@ public class InProcessTests
     }
 
     [Fact]
+    public void FacebookOnIOS_UsesTheIOSBannerAndNativePlacements()
+    {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        var facebook = new GameObject("Facebook").AddComponent<FacebookManager>();
+        string log = Logged(() =>
+        {
+            facebook.Initialize(2, 2, 0, 2, 2, 0, "fan-banner-android", "fan-interstitial-android", "fan-native-android", "fan-banner-ios", "fan-interstitial-ios", "fan-native-ios");
+            facebook.ShowBanner();
+            facebook.ShowNative(facebook.gameObject);
+        });
+        Application.platform = RuntimePlatform.Android;
+        UnityEngine.Object.Destroy(facebook.gameObject);
+        Assert.Contains("Audience Network banner load fan-banner-ios", log);
+        Assert.Contains("Audience Network native load fan-native-ios", log);
+    }
+
+    [Fact]
     public void NoAds_UnpaidKeepsTheAds_PaidHidesButtonAndBannerForGood()
     {
         string dir = Host.NewDir();

@@ -32,6 +32,10 @@ public class MainSceneTests
         Assert.Contains("pos (0, 0, 0)", Host.Line(looks[1], "MainMenu"));
         Assert.Contains("pos (0, 0, 0)", Host.Line(looks[1], "ShareButtons"));
         Assert.Contains("pos (-1280, 0, 0)", Host.Line(looks[1], "Loading"));
+
+        string noAdColonyCode = Host.WithAdSettings(s => s.Replace("adcolony-app-android#adcolony-zone-android", ""));
+        string stuck = Host.Looks(Host.Run("wait 11\nlook", dll: noAdColonyCode)).Single();
+        Assert.Contains("pos (0, 0, 0)", Host.Line(stuck, "MainMenu"));
     }
 
     [Fact]

@@ -42,9 +42,9 @@ public class PuzzleTests
     [Fact]
     public void DragAndDrop_WrongPlacePlaysErrorAndCanBeDraggedAgain_OwnContainerSnapsIn()
     {
-        string output = Host.Run(Host.ToEasyPuzzle + "\ndrop 0_1 PieceContainer_0_0\nwait 0.5\nlook\ndrop 0_1 PieceContainer_0_1\nwait 1\nlook\ndrop 0_1 PieceContainer_0_1");
+        string output = Host.Run(Host.ToEasyPuzzle + "\ndrop 0_1 Nowhere\ndrop 0_1 PieceContainer_0_0\nwait 0.5\nlook\ndrop 0_1 PieceContainer_0_1\nwait 1\nlook\ndrop 0_1 PieceContainer_0_1");
         string[] looks = Host.Looks(output);
-        Assert.Contains("Play Error", looks[0]);
+        Assert.Equal(2, Regex.Matches(looks[0], "Play Error").Count);
         Assert.DoesNotContain("Play Correct", looks[0]);
         Assert.Contains("Play Correct", looks[1]);
         Assert.Matches(@"PieceContainer_0_1 .*\n +Piece_\S+  pos \(0, 0, 0\)", looks[1]);
