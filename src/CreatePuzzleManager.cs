@@ -44,7 +44,7 @@ public class CreatePuzzleManager : MonoBehaviour {
         {
             for (int j = 0; j < GameManager.Instance.gameDirector.panelSelectPuzzle.MaxYPieces; j++)
             {
-                Piece p = (Piece)Instantiate(PiecePrefab);
+                Piece p = Instantiate(PiecePrefab);
                 p.Code = k + "_" + j;
                 p.CordX = k;
                 p.CordY = j;
@@ -78,7 +78,7 @@ public class CreatePuzzleManager : MonoBehaviour {
 
 
 
-                PieceContainer pc = (PieceContainer)Instantiate(PieceContainerPrefab);
+                PieceContainer pc = Instantiate(PieceContainerPrefab);
                 pc.Code = p.Code;
                 pc.name = "PieceContainer_" + p.Code;
                 pc.transform.parent = this.transform;

@@ -22,7 +22,7 @@ public class PanelLoading : PanelEffect
 
         // Leaves when ads are initialized and more than 3 seconds have passed, or after 10 seconds
         // if ads never initialize.
-        while ((!(CodeAds.Instance.initialized) && timeLoading <= 10) || timeLoading <= 3)
+        while ((!CodeAds.Instance.initialized && timeLoading <= 10) || timeLoading <= 3)
         {
             timeLoading += Time.deltaTime;
 
